@@ -129,7 +129,7 @@ public class CharacterSelectionHandler : MonoBehaviour {
 			if (c1 == true) {
 				characters [0].SetActive (false);
 				characters [2].SetActive (true);
-				if (PlayerPrefs.GetInt ("CharactersUnlocked") < 3) {
+				if (PlayerPrefs.GetInt ("CharactersUnlocked3") < 1) {
 					nextButton.SetActive (false);
 				} else {
 					nextButton.SetActive (true);
@@ -145,7 +145,7 @@ public class CharacterSelectionHandler : MonoBehaviour {
 			} else if (c3 == true) {
 				characters [2].SetActive (false);
 				characters [1].SetActive (true);
-				if (PlayerPrefs.GetInt ("CharactersUnlocked") < 2) {
+				if (PlayerPrefs.GetInt ("CharactersUnlocked2") < 1) {
 					nextButton.SetActive (false);
 				} else {
 					nextButton.SetActive (true);

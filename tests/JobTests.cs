@@ -52,6 +52,17 @@ public class JobTests {
 		Step ("PreviousCharacter", 3, false);
 		Step ("PreviousCharacter", 2, false);
 		Step ("PreviousCharacter", 1, true);
+		// A bought character shows Next whichever way the player steps to it.
+		PlayerPrefs.SetInt ("CharactersUnlocked3", 1);
+		Step ("NextCharacter", 2, false);
+		Step ("NextCharacter", 3, true);
+		Step ("NextCharacter", 1, true);
+		Step ("PreviousCharacter", 3, true);
+		Step ("PreviousCharacter", 2, false);
+		PlayerPrefs.SetInt ("CharactersUnlocked2", 1);
+		Step ("PreviousCharacter", 1, true);
+		Step ("PreviousCharacter", 3, true);
+		Step ("PreviousCharacter", 2, true);
 	}
 
 	[Fact]

@@ -23,7 +23,7 @@ public class LevelMasterHandler : MonoBehaviour {
 			levels [x].SetActive (false);
 		}
 		levels [StaticClass.levelIndex - 1].SetActive (true);
-		objectiveStatement.GetComponent<Text> ().text = objectiveStatements [StaticClass.levelIndex -1];
+		objectiveStatement.text = objectiveStatements [StaticClass.levelIndex -1];
 	}
 	/// <summary>
 	/// Each win pays 100 coins and unlocks level levelIndex + 1. The stored count is never lowered:

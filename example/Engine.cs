@@ -155,17 +155,17 @@ public static class Engine {
 	static void LayOutGame () {
 		GameObject master = Make ("LevelMaster");
 		master.tag = "LevelMaster";
-		LevelMasterHandler levels = master.AddComponent<LevelMasterHandler> ();
-		levels.levels = Make ("Level", 10, master, false);
-		levels.objectiveStatements = Enumerable.Range (1, 10).Select (i => "Objective of level " + i).ToArray ();
-		levels.objectiveScreen = Make ("ObjectiveScreen", null, false);
-		levels.objectiveStatement = Make ("ObjectiveStatement", levels.objectiveScreen).AddComponent<Text> ();
-		levels.levelWin = Make ("LevelWin", null, false);
+		LevelMasterHandler levelMaster = master.AddComponent<LevelMasterHandler> ();
+		levelMaster.levels = Make ("Level", 10, master, false);
+		levelMaster.objectiveStatements = Enumerable.Range (1, 10).Select (i => "Objective of level " + i).ToArray ();
+		levelMaster.objectiveScreen = Make ("ObjectiveScreen", null, false);
+		levelMaster.objectiveStatement = Make ("ObjectiveStatement", levelMaster.objectiveScreen).AddComponent<Text> ();
+		levelMaster.levelWin = Make ("LevelWin", null, false);
 
 		GameObject gameMenu = Make ("GameMenu");
 		GameMenuHandler menu = gameMenu.AddComponent<GameMenuHandler> ();
 		gameMenu.AddComponent<AudioSource> ();
-		menu.objectiveScreen = levels.objectiveScreen;
+		menu.objectiveScreen = levelMaster.objectiveScreen;
 		menu.pauseMenu = Make ("PauseMenu", gameMenu, false);
 		menu.volume = Make ("Volume", gameMenu);
 		menu.volume.AddComponent<Slider> ();
@@ -174,7 +174,7 @@ public static class Engine {
 		menu.levelfail = Make ("LevelFail", gameMenu, false);
 		menu.controlGuide = Make ("ControlGuide", gameMenu, false);
 
-		Make ("Finish").AddComponent<GameWin> ().levwin = levels.levelWin;
+		Make ("Finish").AddComponent<GameWin> ().levwin = levelMaster.levelWin;
 		GameObject bike = Make ("Bike");
 		bike.tag = "Player";
 		bike.AddComponent<Collider> ();
